@@ -354,10 +354,7 @@ public class SetupCharacter : MonoBehaviour
 						// weapon_list is set only when prob_weapon > 0, which is also the only
 						// case that adds a "weapons" entry, so it is non-null whenever this case
 						// runs.
-						int limit = weapon_list.Length - 1;
-						// The int overload of Random.Range excludes its upper bound, so with limit
-						// = Length - 1 the last weapon name is never picked; with a one-entry list
-						// limit is 0 and index 0 is always chosen.
+						int limit = weapon_list.Length;
 						int random_weapon = UnityEngine.Random.Range( 0 ,limit );
 						resource_name_list[k] = "Items/" + weapon_list[random_weapon];
 						DebugConsole.Log("WEAPON" + resource_name_list[k]);

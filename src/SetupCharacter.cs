@@ -335,8 +335,8 @@ public class SetupCharacter : MonoBehaviour
 				{
 					ItemData new_globe_data  = new ItemData();
 					new_globe_data.resource_name = "Items/pow_globe";
-					new_globe_data.prob = prob_shield;
-					new_globe_data.prob = accumulated + (prob_shield / prob_total);
+					new_globe_data.prob = prob_globe;
+					new_globe_data.prob = accumulated + (prob_globe / prob_total);
 					accumulated = new_globe_data.prob;
 					items_prob_list.Add(new_globe_data);
 				}
@@ -346,9 +346,12 @@ public class SetupCharacter : MonoBehaviour
 				string[] resource_name_list = new string[num_items];
 
 				for(int k = 0 ; k < num_items ; k++){
-					// Index is drawn uniformly over the list, so every enabled item type is
-					// equally likely; the accumulated prob values are computed but not read here.
-					int random_item = UnityEngine.Random.Range(0 , items_prob_list.Count);
+					// The first entry whose accumulated prob reaches the draw is taken, so each
+					// enabled item type comes out in its configured share.
+					float rand_prob = UnityEngine.Random.Range(0f , 1f);
+					int random_item = 0;
+					while(random_item < items_prob_list.Count - 1 && items_prob_list[random_item].prob < rand_prob)
+						random_item++;
 					switch(items_prob_list[random_item].resource_name){
 					case "weapons":
 						// weapon_list is set only when prob_weapon > 0, which is also the only

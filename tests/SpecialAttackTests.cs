@@ -47,6 +47,12 @@ public class SpecialAttackTests : SceneTest
 		Assert.Subset(new HashSet<string> { "Items/coin_small", "Items/coin_med", "Items/weapon_sword", "Items/weapon_axe" }, items().ToHashSet());
 		Assert.Contains("Items/weapon_sword", items());
 		Assert.Contains("Items/weapon_axe", items());
+		// Weapons weigh 1 against 19 for coins, so about 3 of 60 items are weapons.
+		model.SetFloat("special_breads_prob_coin", 19);
+		PoolManager.pools.Clear();
+		Special("FX/items");
+		Time.Advance(20);
+		Assert.InRange(items().Where(k => k.StartsWith("Items/weapon")).Sum(k => PoolManager.pools[k].Count), 0, 12);
 	}
 
 	[Fact]

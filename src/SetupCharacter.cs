@@ -280,7 +280,6 @@ public class SetupCharacter : MonoBehaviour
 				float prob_shield = _model.GetFloat("special_breads_prob_shield");
 				float prob_globe = _model.GetFloat("special_breads_prob_globe");
 
-				ItemData new_item_data  = new ItemData();
 				// Each enabled entry stores a cumulative share of this total, e.g. bread 2, fish
 				// 1, coin 1 gives 0.5, 0.75 and 1.0.
 				float prob_total = (prob_bread + prob_fish + prob_weapon + prob_coin + prob_shield + prob_globe);
@@ -302,7 +301,6 @@ public class SetupCharacter : MonoBehaviour
 					items_prob_list.Add(new_fish_data);
 				}
 
-				string res_name = string.Empty;;
 				string[] weapon_list=null;
 
 				if(prob_weapon > 0)
@@ -326,7 +324,6 @@ public class SetupCharacter : MonoBehaviour
 				{
 					ItemData new_shield_data  = new ItemData();
 					new_shield_data.resource_name = "Items/pow_shield";
-					new_shield_data.prob = prob_shield;
 					new_shield_data.prob = accumulated + (prob_shield / prob_total);
 					accumulated = new_shield_data.prob;
 					items_prob_list.Add(new_shield_data);
@@ -335,7 +332,6 @@ public class SetupCharacter : MonoBehaviour
 				{
 					ItemData new_globe_data  = new ItemData();
 					new_globe_data.resource_name = "Items/pow_globe";
-					new_globe_data.prob = prob_globe;
 					new_globe_data.prob = accumulated + (prob_globe / prob_total);
 					accumulated = new_globe_data.prob;
 					items_prob_list.Add(new_globe_data);
@@ -429,7 +425,7 @@ public class SetupCharacter : MonoBehaviour
 					{
 						string new_spawn_info = spawn_info + "||" + newPos.ToString();
 						
-						GameObject new_fx = PoolManager.GetPoolFX( new SpawnInfo(new_spawn_info) );
+						PoolManager.GetPoolFX( new SpawnInfo(new_spawn_info) );
 					}
 					
 					angle += angle_section;
